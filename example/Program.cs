@@ -54,7 +54,7 @@ static void Show (GameObject go, string indent)
 	Vector3 at = go.transform.localPosition;
 	UISprite sprite = go.GetComponent<UISprite> ();
 	UILabel label = go.GetComponent<UILabel> ();
-	Console.WriteLine (indent + go.name + (sprite ? " [" + sprite.spriteName + "]" : "") + (label ? " \"" + label.text + "\"" : "")
+	Console.WriteLine (indent + go.name + (sprite && sprite.enabled ? " [" + sprite.spriteName + "]" : "") + (label ? " \"" + label.text + "\"" : "")
 		+ string.Format (CultureInfo.InvariantCulture, " ({0:0}, {1:0})", at.x, at.y));
 	foreach (Transform child in go.transform) {
 		Show (child.gameObject, indent + "  ");

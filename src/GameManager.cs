@@ -127,6 +127,9 @@ public class GameManager : GameSetting
 		{
 			// Food spawns at the normal interval until Update finds an item1 effect active.
 			fFoodInterval = fFoodApperTime;
+			// Food3 and Food2 come at the base rates until item2 raises them.
+			fSRareRate = fSRareFoodApperRate;
+			fRareRate = fRareFoodApperRate;
 				// オープニング表示フラグ
 				OpeningShowFlg = PlayerPrefs.GetInt ("OpeningShowFlg", 0);
 				// The opening pop-up is shown while the saved flag is 0. Start and Update then do

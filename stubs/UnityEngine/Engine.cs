@@ -93,6 +93,7 @@ namespace UnityEngine
 					Awaken (go);
 				}
 			}
+			KillDoomed ();
 		}
 
 		static void Clear ()
@@ -119,16 +120,15 @@ namespace UnityEngine
 			}
 		}
 
-		// Host: a tap on an object, as NGUI's camera gives it: the pointer on the object's screen
-		// point, OnClick sent to the object, then the frame it happened in.
+		// Host: a tap on an object, as NGUI's camera gives it in a frame: the pointer on the
+		// object's screen point, then OnClick sent to the object.
 		public static void Tap (GameObject go)
 		{
 			Camera camera = Camera.main;
 			if (camera) {
 				Input.mousePosition = camera.WorldToScreenPoint (go.transform.position);
 			}
-			Send (go, "OnClick", null, false);
-			Frame ();
+			Frame (go);
 		}
 
 		// Host: holds a key down for one frame.
@@ -148,13 +148,16 @@ namespace UnityEngine
 			PlayerPrefs.Save ();
 		}
 
-		public static void Frame ()
+		public static void Frame (GameObject tapped = null)
 		{
 			frame++;
 			Time.deltaTime = FrameTime;
 			Time.time += FrameTime;
 			GameObject[] objects = scene.ToArray ();
 			foreach (bool starting in new[] { true, false }) {
+				if (!starting && tapped) {
+					Send (tapped, "OnClick", null, false);
+				}
 				foreach (GameObject go in objects) {
 					if (!go || !go.activeInHierarchy) {
 						continue;
@@ -185,15 +188,20 @@ namespace UnityEngine
 			foreach (Timer timer in Due (timedDestroys)) {
 				doomed.Add (timer.target);
 			}
-			foreach (Object obj in doomed.ToArray ()) {
-				Kill (obj);
-			}
-			doomed.Clear ();
+			KillDoomed ();
 			if (pendingLevel != null) {
 				string level = pendingLevel;
 				pendingLevel = null;
 				LoadLevel (level);
 			}
+		}
+
+		static void KillDoomed ()
+		{
+			foreach (Object obj in doomed.ToArray ()) {
+				Kill (obj);
+			}
+			doomed.Clear ();
 		}
 
 		static List<Timer> Due (List<Timer> timers)
