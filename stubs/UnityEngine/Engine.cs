@@ -332,7 +332,9 @@ namespace UnityEngine
 			}
 			routine.frame = frame;
 			routine.resumeAt = routine.steps.Current is WaitForSeconds wait ? Time.time + wait.seconds : 0f;
-			routines.Add (routine);
+			if (routine.owner && routine.owner.gameObject.activeInHierarchy) {
+				routines.Add (routine);
+			}
 		}
 
 		internal static void Invoke (MonoBehaviour owner, string method, float delay)

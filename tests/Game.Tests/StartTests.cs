@@ -61,6 +61,22 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
+	public void ProgressSurvivesARestart ()
+	{
+		PlayerPrefs.path = System.IO.Path.GetTempFileName ();
+		PlayerPrefs.SetInt ("Level", 3);
+		Play ();
+		Tap ("callLineIncentive");
+		Engine.Quit ();
+		PlayerPrefs.path = PlayerPrefs.path;
+		Engine.LoadLevel ("GameMain");
+		System.IO.File.Delete (PlayerPrefs.path);
+		Assert.Equal ("100G", Label ("Money"));
+		Assert.Equal ("levelnumber03", Sprite ("Lv"));
+		Assert.False (Find ("Opening(Clone)"));
+	}
+
+	[Fact]
 	public void FoodOwedIsCappedAtThirtyOnScreen ()
 	{
 		PlayerPrefs.SetInt ("Food1Num", 5);
