@@ -148,6 +148,8 @@ namespace UnityEngine
 			PlayerPrefs.Save ();
 		}
 
+		// Host: one frame of 1/30 s: Start for scripts not yet started, the tap's OnClick if any,
+		// Update, coroutines and invokes that are due, then end-of-frame destroys and level loads.
 		public static void Frame (GameObject tapped = null)
 		{
 			frame++;

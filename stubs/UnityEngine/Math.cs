@@ -15,7 +15,6 @@ namespace UnityEngine
 			this.z = z;
 		}
 
-		public static Vector3 zero => new Vector3 (0f, 0f, 0f);
 		public static Vector3 one => new Vector3 (1f, 1f, 1f);
 
 		public static Vector3 operator + (Vector3 a, Vector3 b) => new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z);

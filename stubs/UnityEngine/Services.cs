@@ -14,7 +14,7 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 	}
 
-	public enum KeyCode { None, Escape, Home, Menu }
+	public enum KeyCode { Escape, Home, Menu }
 
 	public static class Input
 	{

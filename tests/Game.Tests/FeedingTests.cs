@@ -19,6 +19,8 @@ public class FeedingTests : GameTest
 	public void TappedFoodIsEatenForExpAndLeavesACoin ()
 	{
 		GameObject food = FeedOne ();
+		Transform fish = Find ("Fish").transform;
+		float away = Vector3.Distance (fish.position, food.transform.position);
 		Assert.Equal (0, Pref ("Food1Num"));
 		Assert.Equal ("3/100", Label ("Exp"));
 		Run (0.3f);
@@ -31,6 +33,7 @@ public class FeedingTests : GameTest
 		Assert.Equal ("oyaji01_4", FishSprite ());
 		Assert.True (Find ("Mosha"));
 		Assert.True (Printed ("[sound] EatSE"));
+		Assert.True (Vector3.Distance (fish.position, food.transform.position) < away);
 		GameObject coin = Assert.Single (Coins ());
 		Assert.Equal (food.transform.position.x, coin.transform.position.x, 3);
 		Run (1f);

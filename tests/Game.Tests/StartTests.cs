@@ -93,7 +93,7 @@ public class StartTests : GameTest
 		Run (5f);
 		Assert.True (Printed ("[sound] play BGM2"));
 		Assert.Equal (-7f, Find ("ResetButton").transform.localPosition.x);
-		Assert.Equal (Vector3.zero, Find ("Fish").transform.localPosition);
+		Assert.Equal (new Vector3 (0f, 0f, 0f), Find ("Fish").transform.localPosition);
 		Assert.Equal ("oyaji11_0", Sprite (Find ("Fish").transform.FindChild ("Img").gameObject));
 	}
 }
