@@ -131,7 +131,7 @@ public static class GameMain
 		AdsManager ads = root.AddComponent<AdsManager> ();
 		AndroidBackBtn back = root.AddComponent<AndroidBackBtn> ();
 		root.AddComponent<AudioManager> ();
-		root.AddComponent<AudioSource> ();
+		root.AddComponent<AudioSource> ().clip = new AudioClip ("BGM1");
 
 		GameObject camera = Make ("Camera", root);
 		camera.tag = "MainCamera";

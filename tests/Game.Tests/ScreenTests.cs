@@ -34,7 +34,7 @@ public class ScreenTests : GameTest
 	}
 
 	[Fact]
-	public void TheSoundButtonTogglesTheMusicAndTheReviewButtonShowsAReview ()
+	public void TheSoundButtonTogglesTheMusicEvenAfterARestartWithItOffAndTheReviewButtonShowsAReview ()
 	{
 		PlayerPrefs.SetInt ("ReviewFlg", 1);
 		Play ();
@@ -50,6 +50,11 @@ public class ScreenTests : GameTest
 		Assert.Equal ("sound_on", Sprite ("ButtonSoundSetting"));
 		Assert.Equal (1, Pref ("BGMFlg"));
 		Assert.Equal (2, Count ("[sound] play BGM1"));
+		Tap ("ButtonSoundSetting");
+		Play ();
+		Tap ("ButtonSetting");
+		Tap ("ButtonSoundSetting");
+		Assert.Equal (3, Count ("[sound] play BGM1"));
 	}
 
 	[Fact]
