@@ -31,11 +31,11 @@ while ((line = Console.ReadLine ()) != null && line.Trim () != "quit") {
 			Console.WriteLine ("no active object " + argument);
 		}
 		break;
-	case "wait":
-		Engine.Run (float.Parse (argument, CultureInfo.InvariantCulture));
+	case "wait" when float.TryParse (argument, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):
+		Engine.Run (seconds);
 		break;
-	case "key":
-		Engine.HoldKey (Enum.Parse<KeyCode> (argument));
+	case "key" when Enum.TryParse (argument, out KeyCode key) && Enum.IsDefined (key):
+		Engine.HoldKey (key);
 		break;
 	case "":
 		break;
