@@ -12,11 +12,11 @@ public class AndroidBackBtn : MonoBehaviour
 	// Update is called once per frame
 	void  Update()
 	{
-		bool back = Input.GetKey(KeyCode.Home);
+		bool back = Input.GetKeyDown(KeyCode.Home);
 		
-		// GetKey is true on every frame the key is held, so holding a key requests an interstitial
-		// each frame.
-		if (back || Input.GetKey(KeyCode.Escape) || Input.GetKey(KeyCode.Menu))
+		// GetKeyDown is true only in the frame a key goes down, so a held key requests one
+		// interstitial.
+		if (back || Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Menu))
 		{
 			AdfurikunUtility.instance.showIntersAd(Adfurikun, 0);
 		}

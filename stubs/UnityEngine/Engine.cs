@@ -70,7 +70,6 @@ namespace UnityEngine
 			pendingLevel = null;
 			frame = 0;
 			Time.time = 0f;
-			Input.held.Clear ();
 			Debug.lines.Clear ();
 			PlayerPrefs.path = null;
 		}
@@ -131,12 +130,14 @@ namespace UnityEngine
 			Frame (go);
 		}
 
-		// Host: holds a key down for one frame.
-		public static void HoldKey (KeyCode key)
+		// Host: holds a key down for the given time, one frame unless said. It goes down in the
+		// first frame.
+		public static void HoldKey (KeyCode key, float seconds = FrameTime)
 		{
-			Input.held.Add (key);
+			Input.pressed.Add (key);
 			Frame ();
-			Input.held.Remove (key);
+			Input.pressed.Remove (key);
+			Run (seconds - FrameTime);
 		}
 
 		// Host: quits the game: OnApplicationQuit, then PlayerPrefs are saved.

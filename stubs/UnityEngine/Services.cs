@@ -18,12 +18,13 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode> ();
+		// The keys that went down in this frame.
+		internal static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode> ();
 
 		// Set by the host to the point of a tap.
 		public static Vector3 mousePosition { get; set; }
 
-		public static bool GetKey (KeyCode key) => held.Contains (key);
+		public static bool GetKeyDown (KeyCode key) => pressed.Contains (key);
 	}
 
 	public static class Application

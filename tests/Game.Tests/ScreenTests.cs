@@ -142,7 +142,7 @@ public class ScreenTests : GameTest
 		Assert.False (Printed ("[ad] interstitial"));
 		Run (0.2f);
 		Assert.Equal (1, Count ("[ad] interstitial"));
-		Engine.HoldKey (KeyCode.Escape);
+		Engine.HoldKey (KeyCode.Escape, 0.5f);
 		Engine.HoldKey (KeyCode.Home);
 		Engine.HoldKey (KeyCode.Menu);
 		Assert.Equal (4, Count ("[ad] interstitial"));
