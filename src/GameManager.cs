@@ -369,7 +369,7 @@ public class GameManager : GameSetting
 		                      Quaternion.Euler (0, 0, 0)) as GameObject;
 
 		
-				FoodPrefab.name = "Food_" + apperFoodNum.ToString ();
+				loadObj.name = "Food_" + apperFoodNum.ToString ();
 
 				// 親UIの親とuipanelをセット。その後少しの範囲でランダムの場所に生成
 				float random_x = Random.Range (-250.0f, 250.0f);
@@ -589,7 +589,7 @@ public class GameManager : GameSetting
 				
 								eatObj = hit.collider.gameObject;
 				
-								if (goFish.transform.position.x < eatObj.transform.localPosition.x) {
+								if (goFish.transform.position.x < eatObj.transform.position.x) {
 										goFishImg.transform.rotation = Quaternion.AngleAxis (180f, new Vector3 (0, 1, 0));
 								} else {
 										goFishImg.transform.rotation = Quaternion.AngleAxis (0f, new Vector3 (0, 1, 0));
@@ -649,11 +649,13 @@ public class GameManager : GameSetting
 								if (!bMoguMoguFlg) {
 										// bMoguMoguFlg also stops Update from starting a wander.
 										uisaFishImg.enabled = false;
+										// Set before the first wait, so a tap during it does not also
+										// chew and drop a second coin.
+										bMoguMoguFlg = true;
 				
 										// 餌とひばりがぶつかるまで少し
 										yield return new WaitForSeconds (0.1f);
 				
-										bMoguMoguFlg = true;
 										yield return new WaitForSeconds (mogumoguWaitTime);
 				
 										// たべものクルクル
@@ -677,23 +679,23 @@ public class GameManager : GameSetting
 										if (BGMFlg == 1) {
 												audio.PlayOneShot (acEatSE);
 										}
-								}
 				
 				
 				
-								// キャラクターの上にコインを表示する
-								CoinPrefab = Resources.Load ("Prefab/Game/Coin") as GameObject;
-								CoinObj = Instantiate (CoinPrefab, 
+										// キャラクターの上にコインを表示する
+										CoinPrefab = Resources.Load ("Prefab/Game/Coin") as GameObject;
+										CoinObj = Instantiate (CoinPrefab, 
 		                              new Vector3 (eatObj.transform.localPosition.x, 
 				 eatObj.transform.localPosition.y
 				 , 0), 
 		                              Quaternion.Euler (0, 0, 0)) as GameObject;
 				
-								ajustInstantiateObj (CoinObj, 
+										ajustInstantiateObj (CoinObj, 
 						 UIPanel, 
 						 new Vector3 (eatObj.transform.localPosition.x, 
 				 eatObj.transform.localPosition.y
 				 , 0));
+								}
 						}
 			
 						// bTouchFlg makes this cleanup run only once per food, even if several tap
@@ -780,7 +782,9 @@ public class GameManager : GameSetting
 								PlayerPrefs.SetInt ("CompFlg", 1);
 								audio.Stop ();
 								audio.clip = acBGM2;
-								audio.Play ();
+								if (BGMFlg == 1) {
+										audio.Play ();
+								}
 						}
 					
 						// アニメーションを待ってから呼ぶ
@@ -844,7 +848,9 @@ public class GameManager : GameSetting
 						} else {
 								audio.Stop ();
 								audio.clip = acBGM2;
-								audio.Play ();
+								if (BGMFlg == 1) {
+										audio.Play ();
+								}
 						}
 			
 						// The pop-up copy now belongs to callObj and is destroyed with it.

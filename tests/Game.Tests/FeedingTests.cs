@@ -43,14 +43,17 @@ public class FeedingTests : GameTest
 	}
 
 	[Fact]
-	public void TwoQuickTapsEatOnce ()
+	public void MoreTapsDuringAMealEatOnceAndLeaveOneCoin ()
 	{
 		GameObject food = FeedOne (2);
+		Engine.Tap (food);
+		Run (0.3f);
 		Engine.Tap (food);
 		Run (3f);
 		Assert.Equal (1, Pref ("Food1Num"));
 		Assert.Equal (3, Pref ("HaveEXP"));
 		Assert.Single (Foods ());
+		Assert.Single (Coins ());
 	}
 
 	[Fact]
