@@ -45,8 +45,7 @@ public class FoodGenerator : GameSetting
 			}
 			FoodPrefab = Resources.Load("Prefab/Game/" + loadObjName) as GameObject;		// プレハブから作成する食べ物を指定
 			loadObj = Instantiate(FoodPrefab, new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;	// 食べ物を作成
-			// This renames the loaded prefab asset, not the instance in loadObj.
-			FoodPrefab.name = "Food_" + apperFoodNum;		// 作成した食べ物の名称を「Food_」＋（apperFoodNum）と設定
+			loadObj.name = "Food_" + apperFoodNum;		// 作成した食べ物の名称を「Food_」＋（apperFoodNum）と設定
 			
 			
 			
